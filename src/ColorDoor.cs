@@ -1,0 +1,17 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class ColorDoor : MonoBehaviour {
+
+    Material mat;
+	void Start () {
+        mat = GetComponent<Renderer>().material;
+
+        // Cycles red, green and yellow at half brightness, 0.3 s each, forever.
+        Sequence s = DOTween.Sequence();
+        s.Append(mat.DOColor(Color.red * 0.5f, 0.3f));
+        s.Append(mat.DOColor(Color.green * 0.5f, 0.3f));
+        s.Append(mat.DOColor(Color.yellow * 0.5f, 0.3f));
+        s.SetLoops(-1, LoopType.Restart).SetEase(Ease.Linear);
+    }
+}
