@@ -387,14 +387,14 @@ public class CarParkGameRule : MonoBehaviour
     {
         player.SetActive(false);
         followCamera.ChangeCameraByName("Camera2");
-        followCamera.target = (note.data["RideCar"] as RideTriger).car.transform;
+        followCamera.target = (note.data["RideCar"] as GoUpTriger).car.transform;
     }
 
     void UnRideCar(NotificationCenter.Notification note)
     {
 
         player.SetActive(true);
-        player.transform.position = (note.data["RideCar"] as RideTriger).transform.position;
+        player.transform.position = (note.data["RideCar"] as GoUpTriger).transform.position;
         followCamera.ChangeCameraByName("Camera1");
         followCamera.target = player.transform;
     }
@@ -451,7 +451,7 @@ public class CarParkGameRule : MonoBehaviour
 
             Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars = stars;
         }
-        Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
+        Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1)?.isunlcok = true;
 
         uiCtrl.SetWinInfo(
                             "x" + starCount,
@@ -571,6 +571,7 @@ public class CarParkGameRule : MonoBehaviour
     //在OnNextLevel（）中调用当前方法，加载新场景。
     public void OnNextLevel()
     {
+        TimeManager.scale = 1;
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
             Loading.LoadScene("Cover", "Loading");
         else

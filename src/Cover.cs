@@ -75,8 +75,7 @@ public class Cover : MonoBehaviour
 
     public void OnCloseSetting()
     {
-        // isSettingOpen is not cleared here, so the next OnSetting call after this hides instead
-        // of shows.
+        isSettingOpen = false;
         UITween.HideTween("Setting");
     }
     public void OnHelp()

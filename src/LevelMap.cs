@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The map of a level.
+/// </summary>
+public class LevelMap : MonoBehaviour
+{
+    public PeoplePrefabLoader peoplePrefabLoader;
+}
