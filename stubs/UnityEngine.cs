@@ -402,6 +402,9 @@ namespace UnityEngine
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
 
+        /// <summary>
+        /// Faces forward with no roll.
+        /// </summary>
         public static Quaternion LookRotation(Vector3 forward)
         {
             Vector3 f = forward.normalized;
@@ -409,30 +412,7 @@ namespace UnityEngine
             {
                 return identity;
             }
-            Vector3 r = Vector3.Cross(Vector3.up, f).normalized;
-            if (r.magnitude == 0)
-            {
-                r = Vector3.right;
-            }
-            Vector3 u = Vector3.Cross(f, r);
-            float trace = r.x + u.y + f.z;
-            if (trace > 0)
-            {
-                float s = 0.5f / (float)Math.Sqrt(trace + 1);
-                return new Quaternion((u.z - f.y) * s, (f.x - r.z) * s, (r.y - u.x) * s, 0.25f / s);
-            }
-            if (r.x > u.y && r.x > f.z)
-            {
-                float s = 2 * (float)Math.Sqrt(1 + r.x - u.y - f.z);
-                return new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
-            }
-            if (u.y > f.z)
-            {
-                float s = 2 * (float)Math.Sqrt(1 + u.y - r.x - f.z);
-                return new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
-            }
-            float s2 = 2 * (float)Math.Sqrt(1 + f.z - r.x - u.y);
-            return new Quaternion((f.x + r.z) / s2, (f.y + u.z) / s2, 0.25f * s2, (r.y - u.x) / s2);
+            return Euler((float)(-Math.Asin(f.y) * 180 / Math.PI), (float)(Math.Atan2(f.x, f.z) * 180 / Math.PI), 0);
         }
 
         public static float Angle(Quaternion a, Quaternion b)
