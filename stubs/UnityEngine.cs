@@ -51,7 +51,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject copy = Engine.Clone(source, out Dictionary<Object, Object> map);
+            Engine.Clone(source, out Dictionary<Object, Object> map);
             return (T)map[original];
         }
 

@@ -68,6 +68,7 @@ public class StopTests
         Assert.True(Main.Sington().GetNowLevelData(2).isunlcok);
         Assert.Contains("scene Garage\n", game.Do("click GameRule OnNextLevel", "frames 70"));
         Assert.Equal(2, Game.User.nowlevel);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
