@@ -84,7 +84,8 @@ public static class Scenes
         cover.sound = Add<Toggle>("Sound", cover.gameObject);
         Label("Close", Tween("Setting", null, "Setting", true), "Close");
         BuildChooser();
-        Label("Question", Go("ExitGame"), "Quit the game?").transform.parent.gameObject.AddComponent<ExitGame>();
+        ExitGame exit = Add<ExitGame>("ExitGame");
+        Label("Question", exit.gameObject, "Quit the game?");
     }
 
     static void BuildChooser()
