@@ -211,8 +211,12 @@ public static class Scenes
         car.AddComponent<Rigidbody>();
         car.AddComponent<RCCCarControllerV2>().canControl = false;
         car.AddComponent<VehicleController>();
-        Add<GoUpTriger>("GoUpTriger", null, 10, 0, 0).car = car;
-        rule.player = Go("Player", null, 10, 0, -2);
+        GoUpTriger triger = Add<GoUpTriger>("GoUpTriger", null, 10, 0, 0);
+        triger.car = car;
+        BoxCollider zone = triger.gameObject.AddComponent<BoxCollider>();
+        zone.isTrigger = true;
+        zone.size = new Vector3(4, 2, 6);
+        rule.player = Add<BoxCollider>("Player", null, 10, 0, -2).gameObject;
 
         BoxCollider ground = Add<BoxCollider>("Ground", null, 0, -0.5f, 0);
         ground.size = new Vector3(400, 1, 400);

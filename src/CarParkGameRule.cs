@@ -110,7 +110,7 @@ public class CarParkGameRule : MonoBehaviour
         levelCreator.SetGetOffPeoplePosition(); // 设置下车点。
         for (int i = 0; i < levelCreator.parkingLots.Length; i++)
         {
-            if (levelCreator.parkingLots[i] != null || enableOutSideParkingLotOpenDoor || levelCreator.parkingLots[i] == levelCreator.startParkingLot || levelCreator.parkingLots[i] == levelCreator.finalParkingLot)
+            if (enableOutSideParkingLotOpenDoor || levelCreator.parkingLots[i] == levelCreator.startParkingLot || levelCreator.parkingLots[i] == levelCreator.finalParkingLot)
             {
                 levelCreator.parkingLots[i].ToggleDoorTrigger(true);
             }

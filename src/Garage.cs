@@ -138,12 +138,11 @@ public class Garage : ZallalinComponent
                 daily.SetActive(true);
             }
         }
-        FreashPage();
-        PaintClick();
-        // Reset after FreashPage so the lock tween state matches SetTweenHide below; a locked
-        // first car therefore starts hidden with the flag false.
+        // Reset before FreashPage, which then shows the lock when the selected car is locked.
         isnowPageLock = false;
         UITween.SetTweenHide("CarLock");
+        FreashPage();
+        PaintClick();
         NotificationCenter.DefaultCenter.AddObserver( this, "ChangeColor");
         NotificationCenter.DefaultCenter.AddObserver( this, "ChangeWheel");
 

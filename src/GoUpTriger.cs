@@ -13,16 +13,15 @@ public class GoUpTriger : MonoBehaviour {
 	}
 	
 	void Update () {
-	    // V and C trigger riding and leaving directly, after a fade of 1, without checking
-	    // havePeople.
-	    if (Input.GetKeyDown(KeyCode.V))
+	    // V and C ride and leave after a fade of 1, only while someone is in the trigger zone.
+	    if (havePeople && Input.GetKeyDown(KeyCode.V))
         {
             FadeEffect.DoFade(1, gameObject, "DoRide");
             MasterAudio.PlaySound("Ride", 1.0f);
         }
 
 
-        if (Input.GetKeyDown(KeyCode.C))
+        if (havePeople && Input.GetKeyDown(KeyCode.C))
         {
             FadeEffect.DoFade(1, gameObject, "DoUnRide");
             MasterAudio.PlaySound("Ride", 1.0f);

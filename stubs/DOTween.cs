@@ -170,6 +170,14 @@ namespace DG.Tweening
         }
     }
 
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t)
+        {
+            DOTween.tweens.Remove(t);
+        }
+    }
+
     public static class TweenSettingsExtensions
     {
         public static T SetId<T>(this T tween, object id) where T : Tween

@@ -634,6 +634,7 @@ namespace UnityEngine
 
     public class Collider : Behaviour
     {
+        public bool isTrigger;
     }
 
     public class BoxCollider : Collider
@@ -703,6 +704,7 @@ namespace UnityEngine
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static readonly List<(Object obj, float due)> destroyQueue = new List<(Object, float)>();
         static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
+        static readonly HashSet<(BoxCollider trigger, Collider other)> touching = new HashSet<(BoxCollider, Collider)>();
         static bool buildingPrefab;
 
         public static void Print(string line)
@@ -730,6 +732,7 @@ namespace UnityEngine
                 DestroyNow(root);
             }
             timers.Clear();
+            touching.Clear();
             destroyQueue.Clear();
             prefabs.Clear();
             PlayerPrefs.values.Clear();
@@ -1027,6 +1030,7 @@ namespace UnityEngine
             {
                 body.transform.position += body.velocity * Time.deltaTime;
             }
+            Triggers();
             foreach (Timer timer in timers.Where(t => t.due <= Time.time).ToList())
             {
                 if (timer.rate < 0)
@@ -1042,6 +1046,30 @@ namespace UnityEngine
             Run(() => DG.Tweening.DOTween.Update(Time.deltaTime, Time.unscaledDeltaTime));
             Input.firstFrame = false;
             EndOfFrame();
+        }
+
+        /// <summary>
+        /// OnTriggerEnter or OnTriggerExit to a trigger's behaviours when the centre of another active collider comes
+        /// into its box or leaves it; one deactivated or destroyed inside sends no exit, as in the engine.
+        /// </summary>
+        static void Triggers()
+        {
+            Collider[] colliders = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
+            foreach (BoxCollider trigger in colliders.OfType<BoxCollider>().Where(b => b.isTrigger))
+            {
+                foreach (Collider other in colliders.Where(c => c.gameObject != trigger.gameObject))
+                {
+                    Vector3 p = trigger.transform.InverseTransformPoint(other.transform.position) - trigger.center;
+                    bool inside = Math.Abs(p.x) <= trigger.size.x / 2 && Math.Abs(p.y) <= trigger.size.y / 2 && Math.Abs(p.z) <= trigger.size.z / 2;
+                    if (inside ? touching.Add((trigger, other)) : touching.Remove((trigger, other)))
+                    {
+                        foreach (MonoBehaviour behaviour in trigger.gameObject.components.OfType<MonoBehaviour>().ToList())
+                        {
+                            Call(behaviour, inside ? "OnTriggerEnter" : "OnTriggerExit", other);
+                        }
+                    }
+                }
+            }
         }
 
         /// <summary>

@@ -137,7 +137,9 @@ public class GarageTests
         Assert.Contains("scene LevelSelect\n", game.Do("click Garage OnRight", "click Garage Play", "frames 130"));
         Assert.Equal("Car2", Game.User.nowcar);
         game.Do("load Garage");
-        Assert.Contains("\nGarage/Name \"Coach\"\n", game.Show());
+        string show = game.Show();
+        Assert.Contains("\nGarage/Name \"Coach\"\n", show);
+        Assert.Contains("\nGarage/CarLock/Price \"1500\"\n", show);
         Assert.Contains("scene Cover\n", game.Do("click Garage OnBack", "frames 130"));
     }
 

@@ -106,7 +106,11 @@ public class LevelTests
     {
         Game game = new Game(Game.ToLevel1);
         RCCCarControllerV2 car = GameObject.Find("Car").GetComponent<RCCCarControllerV2>();
-        Assert.Contains("sound Ride\n", game.Do("key V", "frames 30"));
+        GameObject player = GameObject.Find("Player");
+        player.transform.position = new Vector3(30, 0, 0);
+        Assert.DoesNotContain("sound Ride\n", game.Do("frames 1", "key V", "key C"));
+        player.transform.position = new Vector3(10, 0, -2);
+        Assert.Contains("sound Ride\n", game.Do("frames 1", "key V", "frames 30"));
         Assert.False(car.canControl);
         game.Do("frames 40");
         Assert.True(car.canControl);
@@ -114,7 +118,6 @@ public class LevelTests
         Assert.Same(car.transform, Game.Rule.followCamera.target);
         Assert.Contains("sound Ride\n", game.Do("key C", "frames 70"));
         Assert.False(car.canControl);
-        GameObject player = GameObject.Find("Player");
         Assert.Equal(10, player.transform.position.x);
         Assert.Same(player.transform, Game.Rule.followCamera.target);
     }
