@@ -19,7 +19,7 @@ public class Cover : MonoBehaviour
     /// </summary>
     void Start()
     {
-        Main main = Main.Sington();
+        Main.Sington();
         UITween.ShowTween("Cover");
         if (PersistentAudioSettings.MixerVolume == 0)
         {

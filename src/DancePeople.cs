@@ -383,8 +383,7 @@ public class DancePeople : MonoBehaviour
     {
         if (walkPoints[nowPoint].name.Contains("UphillWalk"))
         {
-            Animator an = GetComponent<Animator>();
-            an.CrossFade("UphillWalk", 0.5f);
+            GetComponent<Animator>().CrossFade("UphillWalk", 0.5f);
         }
         else
         {
