@@ -70,7 +70,7 @@ public class Coins : MonoBehaviour
     /// </summary>
     public static string ToSeparatedNumber(string targetString ,int targetSeparatedCount = 3, string targetSeparatedString = ",")
     {
-        string oldCount = targetString;
+        string result = targetString;
         int num = 0;
         int pointIndex = targetString.LastIndexOf(".");
         if(pointIndex == -1)
@@ -85,11 +85,11 @@ public class Coins : MonoBehaviour
             if (num % targetSeparatedCount == 0 && num != 0 && i != 0)
             {
                 Debug.Log("temp : " + num + " Index : " + i);
-                oldCount = oldCount.Insert(i, targetSeparatedString);
+                result = result.Insert(i, targetSeparatedString);
             }
         }
         Debug.Log("OldCount");
-        return oldCount;
+        return result;
     }
     #endregion
 }
